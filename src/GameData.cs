@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ZenmerexGames.Common;
+using WelbeVel.Common;
 using ZenmerexGames.Serialize;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using Chronos;
 using UnityEngine;
-using ZenmerexGames.Common;
-using ZenmerexGames.Menus;
+using WelbeVel.Common;
+using WelbeVel.Menus;
 using System;
 
 /// <summary>

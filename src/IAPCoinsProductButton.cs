@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ZenmerexGames.Common;
+using WelbeVel.Common;
 using ZenmerexGames.IAP;
-using ZenmerexGames.Menus;
+using WelbeVel.Menus;
 
 public class IAPCoinsProductButton : vg_IAPProductButton {
     [MenuName]

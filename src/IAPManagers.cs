@@ -1,6 +1,6 @@
 using ZenmerexGames.IAP;
-using ZenmerexGames.Common;
-using ZenmerexGames.Menus;
+using WelbeVel.Common;
+using WelbeVel.Menus;
 
 public class IAPManagers : vg_IAPManagers {
 
@@ -19,7 +19,7 @@ public class IAPManagers : vg_IAPManagers {
     /// </summary>
     protected override void ProductPurchase(IAPProduct product) {
         base.ProductPurchase(product);
-        ZenmerexGames.Common.Singleton<GameData>.Instance.noAds = true;
+        WelbeVel.Common.Singleton<GameData>.Instance.noAds = true;
         Singleton<LoadingScreen>.Instance.EnableAd = false;
         MenuManager.instance.MessageBox("Do you like to rate this game", MessageType.RateMe, null, null);
         Singleton<GameData>.Instance.Save();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using ZenmerexGames.Common;
+using WelbeVel.Common;
 using ZenmerexGames.Serialize;
 using System.Collections;
 using UnityEngine.SocialPlatforms;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using WelbeVel;
-using WelbeVel.Communication;
 
 public class ItemInfo : MonoBehaviour {
 

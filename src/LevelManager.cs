@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using ZenmerexGames.Common;
-using ZenmerexGames.Menus;
+using WelbeVel.Common;
+using WelbeVel.Menus;
 using ZenmerexGames.Serialize;
 using System.Collections.Generic;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using ZenmerexGames.Common;
+using WelbeVel.Common;
 
 /// <summary>
 /// Countdown shown while the car is held in a spot; each sprite stays for delay seconds, then

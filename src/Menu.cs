@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace WelbeVel.Menus
+{
+    [System.Serializable]
+    public class Menu
+    {
+        public GameObject menu;
+    }
+}

@@ -1,0 +1,8 @@
+namespace WelbeVel.Menus
+{
+    public enum MessageType
+    {
+        YESNO,
+        RateMe
+    }
+}
