@@ -259,8 +259,8 @@ public class GarageMenu : MonoBehaviour, IMenuActive
             //confirmation message box
             var msgBox = MenuManager.instance.OpenMenu(buyConfirm).menu.GetComponent<MessageMenu>();
             msgBox.message = "Do you want to spend $" + curItem.softCost;
-            // A listener is added each time this opens; earlier ones are not removed here.
-            msgBox.conformButton.onClick.AddListener(() =>
+            // The dialog clears its confirm handlers after any press, so a cancelled buy never runs.
+            msgBox.onConformClick.AddListener(() =>
             {
                 BuyItem(value);
             });

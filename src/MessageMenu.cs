@@ -82,8 +82,9 @@ public class MessageMenu : MonoBehaviour
 
                     onConformClick.Invoke();
                     // Cleared after invoking, so reusing the dialog does not run old handlers
-                    // again; pressing one button leaves the other event's handlers in place.
+                    // again; the other button's handlers are cleared too.
                     onConformClick.RemoveAllListeners();
+                    onCancelClick.RemoveAllListeners();
                 }
             });
 
@@ -97,6 +98,7 @@ public class MessageMenu : MonoBehaviour
                 {
                     onCancelClick.Invoke();
                     onCancelClick.RemoveAllListeners();
+                    onConformClick.RemoveAllListeners();
                 }
             });
         }

@@ -18,9 +18,9 @@ public class MissionFailedMenu : MonoBehaviour, IMenuActive {
         Singleton<AchievementsManager>.Instance.ProgressAchievement(AchievementsManager.AchievementsType.Lose, 1);
         objectives.SetObjectives();
 
-        // Same as totalCoins >= 1; a player who can pay a coin gets the watchAdrewind object, and
-        // a player who cannot gets rewind.
-        if(Singleton<GameData>.Instance.totalCoins - 1 >= 0)
+        // Same as totalCoins < 1; a player who cannot pay a coin gets the watchAdrewind object, and
+        // a player who can gets rewind.
+        if(Singleton<GameData>.Instance.totalCoins - 1 < 0)
         {
             rewind.gameObject.SetActive(false);
             watchAdrewind.gameObject.SetActive(true);
