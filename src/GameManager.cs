@@ -272,14 +272,14 @@ public class GameManager : MonoBehaviour {
 
 		// The rate prompt shows on every fourth finish: the stored counter runs 1, 2, 3, then goes
 		// past 3 and is reset to 0.
-		int showRateme = PlayerPrefs.GetInt ("rateMe", 0);
+		int showRateme = PlayerPrefs.GetInt ("rateMeFinish", 0);
 		showRateme++;
 		if (showRateme > 3) {
 			showRateme = 0;
 			ZenmerexGames.Rateme.RatemeHandler.Instance.SecureShowNow ();
 
 		}
-		PlayerPrefs.SetInt ("rateMe", showRateme);
+		PlayerPrefs.SetInt ("rateMeFinish", showRateme);
 
 
 	}
