@@ -19,7 +19,10 @@ static class InitializationScene
         logo.slider = Build.Add<Slider>("Slider", logo);
 
         GameData data = Build.Add<GameData>("GameData");
-        data.cars = new[] { Car("Truck", 0, false, 0.6f, 0.5f, 0.7f, 0.6f), Car("Tanker", 1500, true, 0.9f, 0.8f, 0.6f, 0.5f) };
+        data.cars = new[]
+        {
+            Car("Truck", 0, false, 0.6f, 0.5f, 0.7f, 0.6f), Car("Tanker", 1500, true, 0.9f, 0.8f, 0.6f, 0.5f), Car("Bus", 3000, true, 1f, 0.6f, 0.8f, 0.4f)
+        };
         data.highScorePrefixEasy = "easy_level_";
         data.highScorePrefixHard = "hard_level_";
 
