@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -21,15 +22,31 @@ public static class Commands
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        try
+        if (!Words.TryGetValue(words[0], out int least)) Console.WriteLine("unknown command: " + words[0] + " (" + Help + ")");
+        else if (words.Length < least) Console.WriteLine("too few words: " + line + " (" + Help + ")");
+        else
         {
-            if (Act(words)) Player.Step();
-        }
-        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
-        {
-            Console.WriteLine("cannot read: " + line + " (" + Help + ")");
+            try
+            {
+                if (Act(words)) Player.Step();
+            }
+            catch (FormatException)
+            {
+                Console.WriteLine("not a number in: " + line);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
     }
+
+    /// <summary>Each command with the number of words it takes at least.</summary>
+    static readonly Dictionary<string, int> Words = new Dictionary<string, int>
+    {
+        ["wait"] = 2, ["show"] = 1, ["key"] = 2, ["place"] = 6, ["click"] = 2, ["down"] = 2, ["up"] = 2,
+        ["drag"] = 4, ["slide"] = 3, ["enter"] = 3, ["exit"] = 3, ["hit"] = 4
+    };
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
@@ -55,7 +72,6 @@ public static class Commands
                 placed.transform.rotation = Quaternion.Euler(0, Number(w[5]), 0);
                 return true;
         }
-        if (!OnObjects.Contains(w[0])) return Unknown(w[0]);
         GameObject target = Find(w[1], true);
         if (target == null) return false;
         switch (w[0])
@@ -81,14 +97,6 @@ public static class Commands
                 break;
         }
         return true;
-    }
-
-    static readonly string[] OnObjects = { "click", "down", "up", "drag", "slide", "enter", "exit", "hit" };
-
-    static bool Unknown(string command)
-    {
-        Console.WriteLine("unknown command: " + command + " (" + Help + ")");
-        return false;
     }
 
     static Collider ColliderOf(GameObject o, string path)

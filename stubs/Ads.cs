@@ -18,7 +18,6 @@ namespace GoogleMobileAds.Api
 {
     public class Reward
     {
-        public string Type;
         public double Amount;
     }
 
@@ -30,7 +29,7 @@ namespace GoogleMobileAds.Api
         public void Show(Action<Reward> userRewardEarnedCallback)
         {
             Debug.Log("[ads] rewarded video " + adUnitId + " watched");
-            userRewardEarnedCallback(new Reward { Type = "reward", Amount = 1 });
+            userRewardEarnedCallback(new Reward { Amount = 1 });
         }
     }
 }

@@ -10,7 +10,7 @@ namespace DG.Tweening
     public delegate void TweenCallback();
     public delegate void DOSetter<T>(T pNewValue);
 
-    public enum Ease { Unset, Linear, InFlash, OutFlash, InOutFlash, OutBounce }
+    public enum Ease { Unset, InFlash, OutFlash, InOutFlash, OutBounce }
 
     public class Tween
     {

@@ -46,20 +46,17 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
         public float pitch = 1;
         public bool mute;
         public bool loop;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
 
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => lastOneShot = clip;
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 
     public class AudioClip : Object { }
     public class Sprite : Object { }
-    public class Texture : Object { }
-    public class RenderTexture : Texture { }
+    public class RenderTexture : Object { }
 }

@@ -16,12 +16,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { name = Player.scenes[Player.sceneIndex].name, buildIndex = Player.sceneIndex };
+        public static Scene GetActiveScene() => new Scene { name = Player.scenes[Player.sceneIndex].name };
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) =>
             Player.loading = new AsyncOperation { sceneIndex = sceneBuildIndex };
