@@ -80,11 +80,15 @@ static class Build
                 continue;
             UnityEngine.Object value;
             if (t == typeof(GameObject)) value = Node(f.Name, component);
-            else if (typeof(Transform).IsAssignableFrom(t)) value = new GameObject(f.Name, t).transform;
+            else if (typeof(Transform).IsAssignableFrom(t))
+            {
+                value = new GameObject(f.Name, t).transform;
+                ((Transform)value).SetParent(component.transform, false);
+            }
             else if (typeof(Component).IsAssignableFrom(t)) value = Node(f.Name, component).AddComponent(t);
             else value = (UnityEngine.Object)Activator.CreateInstance(t);
-            if (value is Transform rect && rect.parent == null) rect.SetParent(component.transform, false);
-            if (value is SliderAnimUI || value is TimerUI) ((Component)value).gameObject.AddComponent(value is TimerUI ? typeof(Text) : typeof(Slider));
+            if (value is SliderAnimUI) ((Component)value).gameObject.AddComponent<Slider>();
+            if (value is TimerUI) ((Component)value).gameObject.AddComponent<Text>();
             if (!(value is Component)) value.name = f.Name + " (blank)";
             f.SetValue(component, value);
         }

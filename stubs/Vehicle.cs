@@ -8,10 +8,9 @@ public class AxisCarController : MonoBehaviour
     public float inputThrottle;
     public float inputBrake;
     public bool disableInput;
-    public float acceleration = 4;
-    public float braking = 8;
     public Action<int> GearChanged;
     [SerializeField] int gear = 3;
+    const float Acceleration = 4, Braking = 8;
 
     public int inputGear
     {
@@ -31,10 +30,10 @@ public class AxisCarController : MonoBehaviour
         Rigidbody body = GetComponent<Rigidbody>();
         if (disableInput || body == null || body.isKinematic) return;
         float push = gear == 3 ? 1 : gear == 1 ? -1 : 0;
-        body.velocity += transform.forward * (push * inputThrottle * acceleration * Time.deltaTime);
+        body.velocity += transform.forward * (push * inputThrottle * Acceleration * Time.deltaTime);
         float speed = body.velocity.magnitude;
         if (speed > 0 && inputBrake > 0)
-            body.velocity = body.velocity * (Math.Max(0, speed - inputBrake * braking * Time.deltaTime) / speed);
+            body.velocity = body.velocity * (Math.Max(0, speed - inputBrake * Braking * Time.deltaTime) / speed);
     }
 }
 
