@@ -33,7 +33,6 @@ public class DestructCone : Destructible
 
     public override void OnCollisionEnter(Collision coll)
     {
-        base.OnCollisionEnter(coll);
         if(coll.gameObject.tag == "Car_Coll" && !destroyed) // collison with car
         {
             warningIcon.DOKill();
@@ -42,6 +41,7 @@ public class DestructCone : Destructible
             warningIcon.gameObject.SetActive(false);
             warningIcon.DOKill();
         }
+        base.OnCollisionEnter(coll);
     }
 
     public override void OnTriggerEnter(Collider coll)  // trigger with car
