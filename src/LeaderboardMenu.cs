@@ -192,11 +192,12 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive, IMenuInActive
             playerTime.text = "--:--:--";
         }
 
+        SetRowsActive(ref rows, false);
         for (int i = 0; i < highScore.scores.Length; i++)
         {
 
-            // Rows are reused by index, so only the first scores.Length rows get filled; rows left
-            // from a longer earlier board are hidden only in MenuActive.
+            // Rows are reused by index, so only the first scores.Length rows get filled and shown;
+            // rows left from a longer earlier board stay hidden.
             LeaderboardRow row = CreateRowsIfNotExist<LeaderboardRow>(leaderboardRow, rows, i, scrollRect, rowBackGroundColors);
             row.gameObject.SetActive(true);
 
