@@ -123,7 +123,12 @@ public class MissionSelectMenu : MonoBehaviour, IMenuActive {
 
             level.leaderBoardButton.gameObject.SetActive(true);
             level.star.gameObject.SetActive(levelRecord.levelCompleted);
+            // GetNeededStars counts for LevelManager.difficulty, so this grid's difficulty is set
+            // for the count and the clicked one put back.
+            LevelManager.Difficulty clickedDifficulty = levelManager.difficulty;
+            levelManager.difficulty = difficulty;
             level.totalstars.text = levelManager.GetNeededStars(levelindex).ToString();
+            levelManager.difficulty = clickedDifficulty;
 
             level.leaderBoardButton.level = levelindex;
         }
