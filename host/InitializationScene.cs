@@ -117,7 +117,10 @@ static class InitializationScene
         car.trailer.transform.localPosition = new Vector3(0, 0, -8);
         car.trailer.AddComponent<Rigidbody>();
         car.trailer.AddComponent<Collider>();
+        // Back: behind and above the car; Top: high over it; Inside: in the cab.
+        Vector3[] mountPlaces = { new Vector3(0, 4, -16), new Vector3(0, 25, -4), new Vector3(-0.5f, 2, 1) };
         car.camMounts = Enum.GetNames<CarPlayer.CamPos>().Select(n => Build.Node(n + "Camera", car).transform).ToArray();
+        for (int i = 0; i < car.camMounts.Length; i++) car.camMounts[i].localPosition = mountPlaces[i];
         return Player.Prefab(car);
     }
 }
