@@ -181,4 +181,38 @@ public class RuleTests : GameTest
         Run("click Rate/Yes");
         Assert.True(Data.gameGotRated);
     }
+
+    [Fact]
+    public void Cone_ACarHitOnAStandingConeTakesDownItsWarning()
+    {
+        StartMission();
+        Run("enter Truck Cone", "wait 1.5", "hit Truck/Body Cone 3", "wait 1");
+        Assert.DoesNotContain("Cone/IconHolder/Warning", Show());
+    }
+
+    [Fact]
+    public void Leaderboard_AnEmptyBoardShowsNoRowsOfTheBoardBefore()
+    {
+        foreach (var difficulty in new[] { Easy, LevelManager.Difficulty.hard })
+        {
+            for (int mission = 0; mission < 4; mission++)
+            {
+                Levels.currentMissions = mission;
+                Levels.CompleteMission(10, 30, difficulty);
+            }
+        }
+        Run("wait 2", "click Main/Hard", "click Hard/Level1/Leaderboard", "click Leaderboard/Back", "click Hard/Level2/Leaderboard");
+        string board = Show();
+        Assert.Contains("Leaderboard/boardNumberText: 2", board);
+        Assert.DoesNotContain("Row(Clone)", board);
+    }
+
+    [Fact]
+    public void MissionGrid_CountsTheStarsNeededForItsOwnDifficulty()
+    {
+        StartMission();
+        Park(1);
+        Run("wait 3.5", "click Completed/MainMenu", "wait 2", "click Main/Hard");
+        Assert.Contains("Hard/Level1/StarsNeeded: 6", Show());
+    }
 }
