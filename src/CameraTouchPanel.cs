@@ -34,9 +34,9 @@ public class CameraTouchPanel : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
     public Quaternion GetRotation()
     {
-        // Shrinks force by drag times frame time each call; with drag 50 at 60 fps about 83% is
-        // lost per frame.
-        force = force - (force * (drag * Time.deltaTime));
+        // Shrinks force by drag times frame time each call, at most all of it; with drag 50 at
+        // 60 fps about 83% is lost per frame.
+        force = force - (force * Mathf.Clamp(drag * Time.deltaTime, 0, 1));
         rotation = Quaternion.Euler(0, -force.x + rotation.eulerAngles.y, 0);
         return rotation;
     }

@@ -85,6 +85,22 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Garage_AtALowFrameRateATurnedPreviewComesToRest()
+    {
+        Run("wait 2", "click Main/Garage", "click Garage/Next");
+        Transform car = UnityEngine.Object.FindObjectOfType<GarageMenu>().currentShopItem.spawnPoint;
+        Player.frameTime = 0.05f;
+        try
+        {
+            Run("drag Garage/TouchPanel 100 0", "wait 0.5");
+            float yaw = car.eulerAngles.y;
+            Run("wait 0.5");
+            Assert.Equal(yaw, car.eulerAngles.y);
+        }
+        finally { Player.frameTime = 1f / 60; }
+    }
+
+    [Fact]
     public void Leaderboard_AFailedSignInSaysSo()
     {
         Environment.SetEnvironmentVariable("SOCIAL_OFFLINE", "1");
