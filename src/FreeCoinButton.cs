@@ -58,7 +58,10 @@ public class FreeCoinButton : MonoBehaviour, IPointerClickHandler
         if (!clicked)
         {
             // Parented to the target so that moving to local zero sends the coin onto the target.
-            transform.SetParent(target.transform);
+            if (target != null)
+            {
+                transform.SetParent(target.transform);
+            }
             // World position is stored so the coin can return to its starting place after the
             // flight.
             startPos = transform.position;
