@@ -14,7 +14,7 @@ public class CameraButton : MonoBehaviour, IPointerClickHandler
     /// </summary>
     void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
     {
-        if (GameManager.instance != null)
+        if (GameManager.instance != null && GameManager.instance.currentCar != null)
         {
             GameManager.instance.currentCar.SwitchCamera(camType);
         }
