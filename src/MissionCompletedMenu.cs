@@ -33,8 +33,8 @@ public class MissionCompletedMenu : MonoBehaviour, IMenuActive {
         // Every activation counts as a win, so reopening this menu counts it again.
         Singleton<AchievementsManager>.Instance.ProgressAchievement(AchievementsManager.AchievementsType.Win, 1);
         objectives.SetObjectives();
-        // += on each activation piles up handlers, so CountAnim runs once for every earlier
-        // activation too.
+        // Removed first, so CountAnim stays added once however often the menu opens.
+        stars.OnComplete -= CountAnim;
         stars.OnComplete += CountAnim;
 
     }
