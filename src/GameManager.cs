@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour {
 		set{
 			_currentCar = value;
 			if (carChanged != null)
-				carChanged ((CarPlayer)_currentCar);
+				carChanged (_currentCar);
 		}
 	}
 						
@@ -291,6 +291,6 @@ public class GameManager : MonoBehaviour {
 		MissionCompletedMenu missionCompletedMenu = menu.menu.GetComponent<MissionCompletedMenu> ();
 
 		// The menu animates 1.5 times the reward, while AddMoney above adds the reward once more.
-		missionCompletedMenu.CountAdAnim ((int)((float)currentMissions.reward * 1.5f));
+		missionCompletedMenu.CountAdAnim ((int)(currentMissions.reward * 1.5f));
 	}
 }

@@ -99,7 +99,7 @@ public class GarageMenu : MonoBehaviour, IMenuActive
         shopItems = new List<ShopItemSpawn>();
         for (int i = 0; i < items.Length; i++)
         {
-            ShopItemSpawn shopItemSpawn = (ShopItemSpawn)Instantiate(shopItemPrefab);
+            ShopItemSpawn shopItemSpawn = Instantiate(shopItemPrefab);
             shopItemSpawn.transform.parent = shopItemsSpawn;
             shopItemSpawn.transform.localPosition = Vector3.zero;
             shopItemSpawn.transform.localRotation = Quaternion.identity;
@@ -108,7 +108,7 @@ public class GarageMenu : MonoBehaviour, IMenuActive
 
             // A car without ShopItem is not added, so later list positions no longer match car
             // numbers.
-            GameObject go = ((CarPlayer)Instantiate(items[i])).gameObject;
+            GameObject go = Instantiate(items[i]).gameObject;
             ShopItem item = go.GetComponent<ShopItem>();
 
             if (item == null)

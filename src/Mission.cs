@@ -56,7 +56,7 @@ public class Mission : MonoBehaviour {
 
         // Replaces the player with the car chosen in GameData, placed at the spawn point's
         // position and rotation.
-        GameManager.instance.currentCar = (Instantiate(WelbeVel.Common.Singleton<GameData>.Instance.cars[WelbeVel.Common.Singleton<GameData>.Instance.currentCarNumber], spawnPoint.transform.position, spawnPoint.transform.rotation) as CarPlayer);
+        GameManager.instance.currentCar = Instantiate(WelbeVel.Common.Singleton<GameData>.Instance.cars[WelbeVel.Common.Singleton<GameData>.Instance.currentCarNumber], spawnPoint.transform.position, spawnPoint.transform.rotation);
         GameManager.instance.currentCar.SetCamera(); 
     }
     

@@ -65,7 +65,7 @@ public class MissionCompletedMenu : MonoBehaviour, IMenuActive {
     public void CountAdAnim(int amount)
     {
         // Starts from the last CountAnim base, which is 0, so the ad reward counts up from zero.
-        PlayMoneyEffect(fromAmount, (amount));
+        PlayMoneyEffect(fromAmount, amount);
     }
 
     private void PlayMoneyEffect(int from, int amount)
@@ -78,7 +78,7 @@ public class MissionCompletedMenu : MonoBehaviour, IMenuActive {
 
         
         tweener = DOTween.To(x =>
-        {total = x;}, from, (float)(amount), 1f).SetUpdate(true).OnUpdate(() =>
+        {total = x;}, from, amount, 1f).SetUpdate(true).OnUpdate(() =>
                    {
                        money = UtilityFunctions.ConvertToMoney((int)total);
                        if (reward != null)
