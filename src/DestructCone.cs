@@ -101,7 +101,7 @@ public class DestructCone : Destructible
     {
         // ResetIcon runs when the drop finishes, which clears isUp and isBig and hides the holder.
         isUp = !isUp;
-        tween = warningIcon.transform.DOMove(new Vector3(startPos.x, startPos.y, startPos.z), animMoveTime).SetEase(Ease.OutBounce).OnComplete(ResetIcon)
+        tween = warningIcon.transform.DOMove(startPos, animMoveTime).SetEase(Ease.OutBounce).OnComplete(ResetIcon)
             .OnStart(() =>
         {
             warningIcon.DOScale(0f, animMoveTime);
@@ -110,14 +110,14 @@ public class DestructCone : Destructible
 
     private void MoveIcon()
     {
-        if (warningIcon != null && warningIcon != null)
+        if (warningIcon != null)
         {
             iconHolder.gameObject.SetActive(true); 
             // isUp is set when the rise tween starts, so repeated trigger enters while up don't
             // restart the rise.
             if (!isUp)  
             {
-                tween = warningIcon.transform.DOMove(new Vector3(endPos.x, endPos.y, endPos.z), animMoveTime).SetEase(Ease.OutBounce)
+                tween = warningIcon.transform.DOMove(endPos, animMoveTime).SetEase(Ease.OutBounce)
                     .OnStart(()=> 
                     { 
                         isUp = true;

@@ -46,7 +46,7 @@ public class FreeCoinButton : MonoBehaviour, IPointerClickHandler
     {
         // The advert plays only after the player answers yes, and the reward is granted only
         // through the advert callback.
-        var msgBox = MenuManager.instance.MessageBox("Wacht video ad to earn this rewind ", MessageType.YESNO, () =>
+        MenuManager.instance.MessageBox("Wacht video ad to earn this rewind ", MessageType.YESNO, () =>
         {
             Singleton<VideoAdHandler>.Instance.ShowAdvertisement(AddPoint);
         }, null);
