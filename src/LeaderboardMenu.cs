@@ -49,7 +49,7 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive, IMenuInActive
     /// After a successful login the requested board is loaded again, which is why LoadScores stores
     /// currentBoard before it tries to authenticate.
     /// </summary>
-    private void OnAuthencity(bool _success)
+    private void OnAuthenticated(bool _success)
     {
         if (_success)
         {
@@ -82,10 +82,10 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive, IMenuInActive
         currentBoard = boardNumber;
 
         // Without login this starts authentication and returns; the load carries on from
-        // OnAuthencity.
+        // OnAuthenticated.
         if (!Social.localUser.authenticated)
         {
-            Social.localUser.Authenticate(OnAuthencity);
+            Social.localUser.Authenticate(OnAuthenticated);
             isloading = true;
             return;
         }
