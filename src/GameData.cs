@@ -128,7 +128,7 @@ public class GameData : Singleton<GameData>
         invertControls = PlayerPrefs.GetInt("invertControls",0);
         totalmoney = PlayerPrefs.GetInt("totalmoney",0);
         noAds = PlayerPrefs.GetInt("noAds",0) == 1;
-        totalCoins = (PlayerPrefs.GetInt("totalCoints", 5));        
+        totalCoins = PlayerPrefs.GetInt("totalCoints", 5);        
         // A missing or unparseable date leaves 0, so the first free-coin checks pass immediately.
         long.TryParse(PlayerPrefs.GetString("freeCoinsDate", string.Empty), out freeCoinsDate);
         long.TryParse(PlayerPrefs.GetString("randomCoinDate", string.Empty), out randomCoinDate);

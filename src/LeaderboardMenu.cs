@@ -101,7 +101,7 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive, IMenuInActive
         // the new one loads.
         playerNickName.text = "-";
         playerPosition.text = "-";
-        playerTime.text = ("--:--:--");
+        playerTime.text = "--:--:--";
 
         highScore = Social.CreateLeaderboard();
 
@@ -182,8 +182,8 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive, IMenuInActive
             }
             else
             {
-                playerPosition.text = (highScore.localUserScore.rank).ToString();
-                playerTime.text = (UtilityFunctions.FormatedToTime(highScore.localUserScore.value));
+                playerPosition.text = highScore.localUserScore.rank.ToString();
+                playerTime.text = UtilityFunctions.FormatedToTime(highScore.localUserScore.value);
             }
         }
         else
@@ -213,9 +213,9 @@ public class LeaderboardMenu : ScrollMenu, IMenuActive, IMenuInActive
 
             var scoreUser = FindUser(users, highScore.scores[i].userID);
 
-            row.positionText.text = (highScore.scores[i].rank).ToString();
+            row.positionText.text = highScore.scores[i].rank.ToString();
             row.nickName.text = scoreUser != null ? scoreUser.userName: "Player";
-            row.time.text = (UtilityFunctions.FormatedToTime(highScore.scores[i].value));
+            row.time.text = UtilityFunctions.FormatedToTime(highScore.scores[i].value);
            
 
         }

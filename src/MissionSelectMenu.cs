@@ -138,7 +138,7 @@ public class MissionSelectMenu : MonoBehaviour, IMenuActive {
         {
             // Places the coin by how many buttons are playable, e.g. 13 playable gives 13 % 10 =
             // 3, then 3 / 2 = 1; coins needs at least 5 entries.
-            int ceilIndex = (buttonCount % 10);
+            int ceilIndex = buttonCount % 10;
             ceilIndex /= 2;
 
             levels[currentMaximum].coins[ceilIndex].gameObject.SetActive(true);
