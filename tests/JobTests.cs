@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test for each job in the jobs list, played through the scenes the host builds.
+/// One test for each thing a player does, played through the scenes the host builds.
 /// </summary>
 public class JobTests : GameTest
 {
